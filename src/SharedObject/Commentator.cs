@@ -4,6 +4,25 @@ using System.Runtime.Serialization;
 
 namespace Common.SharedObject
 {
+  /// <summary>
+  /// A stored commentator, keyed by Link, with the critics it gave. Critics starts empty.
+  /// </summary>
+  [Serializable]
+  [DataContract]
+  public class Commentator : Data
+  {
+    public Commentator()
+    {
+      this.Critics = new List<EntityCritics>();
+    }
+
+    [DataMember]
+    public string Link { get; set; }
+
+    [DataMember]
+    public List<EntityCritics> Critics { get; set; }
+  }
+
   [Serializable]
   [DataContract]
   public class CriticNote
