@@ -40,10 +40,12 @@ namespace Common.CineData
 
         public  void  Update(ICollection<T>models)
         {
-            // Matches stored documents whose Id is among the ids of the given models.
-            var filter = Builders<T>.Filter.In(x => (x as Common.SharedObject.Data).Id, models.Select(x => (x as Common.SharedObject.Data).Id));
-            var update = Builders<T>.Update;
-            Db.GetCollection<T>(CollectionName).UpdateManyAsync(filter, update.Combine());
+            // Each model replaces the stored document with its Id.
+            foreach (var model in models)
+            {
+                var filter = Builders<T>.Filter.Eq(x => (x as Common.SharedObject.Data).Id, (model as Common.SharedObject.Data).Id);
+                Db.GetCollection<T>(CollectionName).ReplaceOneAsync(filter, model).Wait();
+            }
 
         }
 

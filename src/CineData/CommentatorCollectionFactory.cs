@@ -42,7 +42,10 @@ namespace Common.CineData
             {
                 var item = GetCommentatorByLink(commentator.Link);
                 if (item != null)
+                {
+                    commentator.Id = item.Id;
                     Update(commentator);
+                }
                 else
                     Add(commentator);
             });

@@ -78,6 +78,45 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void Commentators_AddReplacesAStoredLink()
+        {
+            var factory = _context.CommentatorCollectionFactory;
+            StandInFixture.Clear(factory);
+            factory.Add(new List<Commentator> { new Commentator { Link = "c1" } });
+            var again = new Commentator { Link = "c1" };
+            again.Critics.Add(new EntityCritics { MovieLink = "m1" });
+            factory.Add(new List<Commentator> { again });
+
+            Assert.Equal("m1", Assert.Single(factory.GetItems()).Critics.Single().MovieLink);
+        }
+
+        [Fact]
+        public void Series_GetWritersListsTheWriters()
+        {
+            var factory = _context.SeriesFactory;
+            StandInFixture.Clear(factory);
+            var series = new Series { Link = "s1", Name = "Dark" };
+            series.Writers.Add(new Writer { FullName = "Jantje Friese" });
+            factory.Add(series);
+
+            Assert.Equal("Jantje Friese", factory.GetWriters("dark").Single().FullName);
+            Assert.Null(factory.GetWriters("unknown"));
+        }
+
+        [Fact]
+        public void CollectionFactory_UpdateStoresEveryModel()
+        {
+            var factory = _context.PersonFactory;
+            StandInFixture.Clear(factory);
+            factory.Add(new List<Person> { new Person { Link = "p1" }, new Person { Link = "p2" }, new Person { Link = "p3" } });
+            var persons = factory.GetItems().Where(a => a.Link != "p3").ToList();
+            persons.ForEach(a => a.FullName = "updated " + a.Link);
+            factory.Update(persons);
+
+            Assert.Equal(new[] { "updated p1", "updated p2", null }, factory.GetItems().OrderBy(a => a.Link).Select(a => a.FullName));
+        }
+
+        [Fact]
         public void CategoryResum_CountsCategories()
         {
             var factory = _context.CategoryResumFactory;

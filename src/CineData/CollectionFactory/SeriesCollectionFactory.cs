@@ -108,6 +108,11 @@ namespace Common.CineData.CollectionFactory
 
         public List<Writer> GetWriters(string entity)
         {
+            var serie = GetSeriesByName(entity);
+
+            if (serie != null)
+                return serie.Writers;
+
             return null;
         }
 
