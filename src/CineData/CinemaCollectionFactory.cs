@@ -97,17 +97,16 @@ namespace Common.CineData
 
             categories = categories.Select(a => a.ToLower().Trim()).ToList();
             // Reads the in-memory cache, not the database, so writes show only after
-            // CinemaEntitiesCache.Update. A null or empty list disables its filter, and tags must
-            // already be lowercase to match. Dates apply only when either is set, then
-            // inclusively, so a start with a MinValue end matches nothing. Equal keeps notes
-            // strictly between Note and the next whole number: Note 3 gives (3, 4), Note 3.5 gives
-            // (3.5, 4).
+            // CinemaEntitiesCache.Update. A null or empty list disables its filter, and tags are
+            // compared lowercased. Dates apply only when either is set, then inclusively, so a
+            // start with a MinValue end matches nothing. Equal keeps notes from Note up to the next
+            // whole number: Note 3 gives [3, 4), Note 3.5 gives [3.5, 4).
             var r = CinemaEntitiesCache.Instance.OrderByDescending(a => a.ReleaseDate).Where(a =>
                 (!categories.Any() || a.Categories.Any(b => categories.Any(c => b.Name.ToLower() == c))) &&
-                (!tags.Any() || (a.Tags!=null && a.Tags.Any(b=>tags.Any(c=>b.ToLower()==c)))) &&
+                (!tags.Any() || (a.Tags!=null && a.Tags.Any(b=>tags.Any(c=>b.ToLower()==c.ToLower())))) &&
                 ((startDate == DateTime.MinValue && endDate == DateTime.MinValue) || (a.ReleaseDate >= startDate && a.ReleaseDate <= endDate)) &&
                 (noteEntity == null ||
-                 ((noteEntity.Operator == NoteOperatorEnum.Equal && a.SpectatorNote > noteEntity.Note &&
+                 ((noteEntity.Operator == NoteOperatorEnum.Equal && a.SpectatorNote >= noteEntity.Note &&
                    a.SpectatorNote < Math.Truncate(noteEntity.Note + 1))
                   || (noteEntity.Operator == NoteOperatorEnum.GreatThan && a.SpectatorNote > noteEntity.Note) ||
                   (noteEntity.Operator == NoteOperatorEnum.LessThan && a.SpectatorNote < noteEntity.Note))) &&
@@ -136,6 +135,9 @@ namespace Common.CineData
 
             var categoriesLikededForMovies = user.CategoriesLikedForMovies.Elements;
             var tagsLikedForMovies = user.TagsLikedForMovies.Elements;
+            // -1 means no limit, as in GetMoviesByFilterArgs.
+            if (offset == -1)
+                offset = GetCollectionQuery().Count();
 
             var finalResult = new List<Cinema>();
 

@@ -126,6 +126,39 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void GetSuggestedMovies_TakesAllByDefault()
+        {
+            var user = new UserConversations();
+            user.CategoriesLikedForMovies.Elements.Add(new ElementLiked { Name = "Drama", Degree = 4 });
+            _movies.Add(Movie("m1", 2020, 3, "Drama"));
+            CinemaEntitiesCache.Instance.Update();
+
+            Assert.Equal(new[] { "m1" }, Links(_movies.GetSuggestedMovies(user, DateTime.MinValue, DateTime.MinValue, null, null)));
+        }
+
+        [Fact]
+        public void GetMoviesByFilterArgs_EqualNoteKeepsTheWholeNumber()
+        {
+            _movies.Add(Movie("m1", 2020, 3));
+            _movies.Add(Movie("m2", 2020, 4));
+            CinemaEntitiesCache.Instance.Update();
+
+            var equal = new NoteArgumentEnity { Operator = NoteOperatorEnum.Equal, Note = 3 };
+            Assert.Equal(new[] { "m1" }, Links(_movies.GetMoviesByFilterArgs(null, null, DateTime.MinValue, DateTime.MinValue, null, equal)));
+        }
+
+        [Fact]
+        public void GetMoviesByFilterArgs_TagsIgnoreCase()
+        {
+            var movie = Movie("m1", 2020, 3);
+            movie.Tags.Add("noir");
+            _movies.Add(movie);
+            CinemaEntitiesCache.Instance.Update();
+
+            Assert.Equal(new[] { "m1" }, Links(_movies.GetMoviesByFilterArgs(null, new List<string> { "Noir" }, DateTime.MinValue, DateTime.MinValue, null, null)));
+        }
+
+        [Fact]
         public void Tags_AddRemoveAndListTaggedMovies()
         {
             _movies.Add(Movie("m1", 2020, 3));
