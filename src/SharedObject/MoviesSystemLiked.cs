@@ -44,14 +44,14 @@ namespace Common.SharedObject
         }
 
         /// <summary>
-        /// True only for a non-empty list whose last count elements are all NotInterested. A count
+        /// True only for a non-empty list whose last count elements all have the given type. A count
         /// larger than the list checks every element.
         /// </summary>
         public bool HasLastElements(int count, ElementLikedMovieType type)
         {
             var last = Elements.TakeLast(count);
 
-            return Elements.Any() == true && last.All(a => a.Pattern == ElementLikedMovieType.NotInterested.ToString());
+            return Elements.Any() == true && last.All(a => a.Pattern == type.ToString());
         }
 
         #endregion

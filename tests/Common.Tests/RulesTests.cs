@@ -149,6 +149,19 @@ namespace Common.Tests
             Assert.Equal(new[] { "m1", "m2", "m3" }, liked.GetLinks());
             Assert.Equal(new[] { "m2", "m3" }, liked.GetLinks(2));
         }
+
+        [Fact]
+        public void HasLastElements_ComparesWithTheGivenType()
+        {
+            var liked = new MoviesSystemLiked();
+            var other = (ElementLikedMovieType)1;
+            liked.Elements.Add(new MovieLiked { Pattern = ElementLikedMovieType.NotInterested.ToString() });
+            liked.Elements.Add(new MovieLiked { Pattern = other.ToString() });
+
+            Assert.True(liked.HasLastElements(1, other));
+            Assert.False(liked.HasLastElements(1, ElementLikedMovieType.NotInterested));
+            Assert.False(liked.HasLastElements(2, other));
+        }
     }
 
     public class FilmTests
