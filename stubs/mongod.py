@@ -20,7 +20,7 @@ from mockupdb import MockupDB
 store = mongomock.MongoClient()
 
 
-def hello(request):
+def hello():
     # maxWireVersion 6 is MongoDB 3.6; with no logicalSessionTimeoutMinutes the driver sends no
     # sessions.
     return {'ismaster': True, 'isWritablePrimary': True, 'helloOk': True,
@@ -89,7 +89,7 @@ def handle(request):
     if name is None:
         return request.fail('only commands are served')
     if name.lower() in ('hello', 'ismaster'):
-        return request.reply(hello(request))
+        return request.reply(hello())
     command = COLLECTION_COMMANDS.get(name)
     if command is None:
         return request.command_err(59, 'no such command: ' + name)
