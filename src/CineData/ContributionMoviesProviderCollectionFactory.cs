@@ -134,9 +134,8 @@ namespace Common.CineData
                     if (category.ExtraNames.All(a => a != extraName))
                     {
                         category.ExtraNames.Add(extraName);
-                        // Saved through UpdateCategory, so nothing is written if the category has
-                        // no movies.
-                        UpdateCategory(contributorName, category);
+                        // Saved with the whole provider, so a category with no movies keeps it too.
+                        Update(provider);
                     }
                 }
             }
@@ -149,10 +148,9 @@ namespace Common.CineData
                 var category = provider.Categories.SingleOrDefault(a => a.Name.ToLower() == categoryName.ToLower());
                 if (category != null)
                 {
-                    // Throws if ExtraNames is null; as with adding, a category with no movies is
-                    // not saved.
-                    category.ExtraNames = category.ExtraNames.Where(a=>a!=extraName).ToList();
-                    UpdateCategory(contributorName, category);
+                    // A null ExtraNames stays null; as with adding, the whole provider is saved.
+                    category.ExtraNames = category.ExtraNames?.Where(a=>a!=extraName).ToList();
+                    Update(provider);
                 }
             }
         }

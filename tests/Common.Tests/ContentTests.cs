@@ -61,6 +61,8 @@ namespace Common.Tests
             Assert.Equal(new[] { "best" }, factory.GetProvider("critics").Categories.Single(a => a.Name == "Top").ExtraNames);
             factory.RemoveExtraNameFromeCategory("critics", "top", "best");
             Assert.Empty(factory.GetProvider("critics").Categories.Single(a => a.Name == "Top").ExtraNames);
+            factory.AddExtraNameToCategory("critics", "noir", "black");
+            Assert.Equal(new[] { "black" }, factory.GetProvider("critics").Categories.Single(a => a.Name == "Noir").ExtraNames);
 
             factory.DeleteCategory("critics", "Top");
             Assert.Null(factory.GetMovies(top.Id));
