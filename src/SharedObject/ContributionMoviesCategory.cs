@@ -65,5 +65,13 @@ namespace Common.SharedObject
 
             return Name.Equals(other.Name);
         }
+
+        /// <summary>
+        /// Follows Equals, so a set keeps one category of each name.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return Name == null ? 0 : Name.GetHashCode();
+        }
     }
 }

@@ -145,13 +145,13 @@ namespace Common.SharedObject
         }
 
         /// <summary>
-        /// Joins tags with " et " before the last one. ["a","b","c"] gives "'a', 'b' et c", and
-        /// ["a","b"] gives "a et b". A single tag is returned as is, and no tags returns null.
+        /// Joins tags with " et " before the last one. ["a","b","c","d"] gives "'a', 'b', 'c' et d",
+        /// and ["a","b"] gives "a et b". A single tag is returned as is, and no tags returns null.
         /// </summary>
         public string GetTagChainNames()
         {
             var chaineActions = Tags.Count > 1 ?
-                Tags.Take(Tags.Count - 1).Aggregate((a, b) => "'" + a + "', '" + b + "'") + " et " + Tags.Last()
+                Tags.Take(Tags.Count - 1).Select(a => Tags.Count > 2 ? "'" + a + "'" : a).Aggregate((a, b) => a + ", " + b) + " et " + Tags.Last()
                 : Tags.FirstOrDefault();
             return chaineActions;
         }

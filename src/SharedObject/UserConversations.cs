@@ -54,6 +54,7 @@ namespace Common.SharedObject
     [DataContract]
     public class RoleLiked : ElementBaseLiked
     {
+        [DataMember]
         public PersonBase Person { get; set; }
 
     }

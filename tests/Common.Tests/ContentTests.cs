@@ -46,6 +46,7 @@ namespace Common.Tests
             top.Movies.Add(new ContributionMoviesItem { Name = "Heat", Year = "1995" });
             factory.AddCategory("critics", top);
             factory.AddCategory("critics", new ContributionMoviesCategory { Name = "Noir" });
+            Assert.False(factory.GetProvider("critics").Categories.Add(new ContributionMoviesCategory { Name = "Noir" }));
             Assert.Equal("Critics", factory.GetProvider("CRITICS").Name);
             Assert.NotEqual(Guid.Empty, top.Id);
             Assert.Equal("Heat", factory.GetMovies(top.Id).Single().Name);

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Common.SharedObject;
+using Common.SharedObject.User;
 using Xunit;
 
 namespace Common.Tests
@@ -162,6 +165,19 @@ namespace Common.Tests
             Assert.False(liked.HasLastElements(1, ElementLikedMovieType.NotInterested));
             Assert.False(liked.HasLastElements(2, other));
         }
+
+        [Fact]
+        public void RoleLiked_KeepsItsPersonInTheDataContract()
+        {
+            var movie = new MovieLiked();
+            movie.Roles.Add(new RoleLiked { Person = new PersonBase { FullName = "Jean Gabin" } });
+            var serializer = new DataContractSerializer(typeof(MovieLiked));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, movie);
+            stream.Position = 0;
+
+            Assert.Equal("Jean Gabin", ((MovieLiked)serializer.ReadObject(stream)).Roles.Single().Person.FullName);
+        }
     }
 
     public class FilmTests
@@ -203,6 +219,8 @@ namespace Common.Tests
             Assert.Equal("a et b", film.GetTagChainNames());
             film.Tags.Add("c");
             Assert.Equal("'a', 'b' et c", film.GetTagChainNames());
+            film.Tags.Add("d");
+            Assert.Equal("'a', 'b', 'c' et d", film.GetTagChainNames());
         }
 
         [Fact]
