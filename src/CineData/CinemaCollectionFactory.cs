@@ -50,15 +50,14 @@ namespace Common.CineData
         public void Update(Cinema cinema)
         {
             var filter = Builders<Cinema>.Filter.Eq(s => s.Id, cinema.Id);
-            var aasync = Db.GetCollection<Cinema>(CollectionName).ReplaceOneAsync(filter, cinema);
-            aasync.Wait();
+            Db.GetCollection<Cinema>(CollectionName).ReplaceOneAsync(filter, cinema).Wait();
         }
 
         public Cinema GetCinemaByName(string name)
         {
             // Case-insensitive match on ExtraNames, newest release first; only when none matches
             // is Name tried, and that lookup throws on duplicate names.
-            var movie = GetCollectionQuery().Where(a => a.ExtraNames.Any(b => b.ToLower() == name.ToLower().ToLower())).OrderByDescending(a=>a.ReleaseDate).FirstOrDefault();
+            var movie = GetCollectionQuery().Where(a => a.ExtraNames.Any(b => b.ToLower() == name.ToLower())).OrderByDescending(a=>a.ReleaseDate).FirstOrDefault();
             if (movie == null)
                 movie = GetCollectionQuery().SingleOrDefault(a => a.Name.ToLower() == name.ToLower());
             return movie;
@@ -66,7 +65,7 @@ namespace Common.CineData
 
         public List<Cinema> GetCinemasByName(string name)
         {
-            return GetCollectionQuery().Where(a => a.ExtraNames.Any(b => b.ToLower () == name.ToLower().ToLower()) ).OrderByDescending(a => a.ReleaseDate).ToList();           
+            return GetCollectionQuery().Where(a => a.ExtraNames.Any(b => b.ToLower () == name.ToLower()) ).OrderByDescending(a => a.ReleaseDate).ToList();           
         }
 
         public List<Cinema> GetCinemasByNames(List<string> names)
@@ -101,7 +100,7 @@ namespace Common.CineData
             // compared lowercased. Dates apply only when either is set, then inclusively, so a
             // start with a MinValue end matches nothing. Equal keeps notes from Note up to the next
             // whole number: Note 3 gives [3, 4), Note 3.5 gives [3.5, 4).
-            var r = CinemaEntitiesCache.Instance.OrderByDescending(a => a.ReleaseDate).Where(a =>
+            var movies = CinemaEntitiesCache.Instance.OrderByDescending(a => a.ReleaseDate).Where(a =>
                 (!categories.Any() || a.Categories.Any(b => categories.Any(c => b.Name.ToLower() == c))) &&
                 (!tags.Any() || (a.Tags!=null && a.Tags.Any(b=>tags.Any(c=>b.ToLower()==c.ToLower())))) &&
                 ((startDate == DateTime.MinValue && endDate == DateTime.MinValue) || (a.ReleaseDate >= startDate && a.ReleaseDate <= endDate)) &&
@@ -118,7 +117,7 @@ namespace Common.CineData
                          a.Producers.Any(c => c.FullName.ToLower() == b.ToLower()) ||
                          a.Writers.Any(c => c.FullName.ToLower() == b.ToLower())))).OrderByDescending(a => a.ReleaseDate).Skip(start).Take(offset).ToList();
 
-            r.ForEach(cinema =>
+            movies.ForEach(cinema =>
             {
                 // A movie without a cover takes its first photo.
                 if (cinema.Photo.IsNullOrEmpty() && cinema.Photos.Any())
@@ -127,13 +126,13 @@ namespace Common.CineData
                 }
             });
             // Descending on Photo puts movies with a photo before those without on the same date.
-            return r.OrderByDescending(a=>a.ReleaseDate).ThenByDescending(a=>a.Photo).ToList();
+            return movies.OrderByDescending(a=>a.ReleaseDate).ThenByDescending(a=>a.Photo).ToList();
         }
 
         public List<Cinema> GetSuggestedMovies(UserConversations user, DateTime startDate, DateTime endDate, List<string> participants, NoteArgumentEnity noteEntity, int start = 0, int offset = -1)
         {
 
-            var categoriesLikededForMovies = user.CategoriesLikedForMovies.Elements;
+            var categoriesLikedForMovies = user.CategoriesLikedForMovies.Elements;
             var tagsLikedForMovies = user.TagsLikedForMovies.Elements;
             // -1 means no limit, as in GetMoviesByFilterArgs.
             if (offset == -1)
@@ -142,37 +141,37 @@ namespace Common.CineData
             var finalResult = new List<Cinema>();
 
             // Candidates match any liked category or tag of any degree.
-            List<Cinema> s = GetMoviesByFilterArgs(
-                (categoriesLikededForMovies ?? new List<ElementLiked>()).Select(a => a.Name.ToLower()).ToList(),
+            List<Cinema> candidates = GetMoviesByFilterArgs(
+                (categoriesLikedForMovies ?? new List<ElementLiked>()).Select(a => a.Name.ToLower()).ToList(),
                 (tagsLikedForMovies ?? new List<ElementLiked>()).Select(a => a.Name.ToLower()).ToList(),
                 startDate, endDate, participants, noteEntity);
-            s = s.Where(a => user.Movies.Elements.All(b=>b.Movie.Link!= a.Link)).ToList();//Les films deja vus ne doivent pas etre suggerés
+            candidates = candidates.Where(a => user.Movies.Elements.All(b=>b.Movie.Link!= a.Link)).ToList();//Les films deja vus ne doivent pas etre suggerés
 
             // Only degrees 4, 3 and 2 are collected; a candidate matched only through other
             // degrees is left out.
-            if (s.Any())
+            if (candidates.Any())
             {
                 //Niveau donné par l'utilisateur est 4 ==> Il est adoré.
                 //Recherche films par categories
-                var catLoved = (categoriesLikededForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 4 ).Select(a => a.Name.ToLower());
-                // v and x are lazy and read catLoved and tagLoved when enumerated, so each tier
-                // must be materialised before those variables are reassigned.
-                var v = s.Where(a => a.Categories.Any(b => catLoved.Any(c => c==b.Name.ToLower()))); //les films c nous avons 1 categories aimées
+                var catLoved = (categoriesLikedForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 4 ).Select(a => a.Name.ToLower());
+                // byCategory and byTag are lazy and read catLoved and tagLoved when enumerated, so
+                // each tier must be materialised before those variables are reassigned.
+                var byCategory = candidates.Where(a => a.Categories.Any(b => catLoved.Any(c => c==b.Name.ToLower()))); //les films c nous avons 1 categories aimées
                 //Recherche films par tags
 
                 var tagLoved = (tagsLikedForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 4 ).Select(a => a.Name.ToLower());
-                var x = s.Where(a => a.Tags != null && a.Tags.Any(b => tagLoved.Any(c=>c==b.ToLower()))); //les films c nous avons 1 tags aimés
+                var byTag = candidates.Where(a => a.Tags != null && a.Tags.Any(b => tagLoved.Any(c=>c==b.ToLower()))); //les films c nous avons 1 tags aimés
                 // les films contenants les categories ou les tags aimés
-                finalResult = v.Union(x).ToList();
+                finalResult = byCategory.Union(byTag).ToList();
 
                 //Niveau donné par l'utilisateur est 3 ==> Il aime bcp
-                catLoved = (categoriesLikededForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 3).Select(a => a.Name.ToLower());
-                v = s.Where(a => a.Categories.Any(b => catLoved.Any(c => c==b.Name.ToLower()))); //les films c nous avons 1 categories aimées
+                catLoved = (categoriesLikedForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 3).Select(a => a.Name.ToLower());
+                byCategory = candidates.Where(a => a.Categories.Any(b => catLoved.Any(c => c==b.Name.ToLower()))); //les films c nous avons 1 categories aimées
                 //Recherche films par tags
 
                 tagLoved = (tagsLikedForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 3).Select(a => a.Name.ToLower());
-                x = s.Where(a => a.Tags != null && a.Tags.Any(b => tagLoved.Any(c => c == b.ToLower()))); //les films c nous avons 1 tags aimés
-                v.Union(x).ForEach(movie =>
+                byTag = candidates.Where(a => a.Tags != null && a.Tags.Any(b => tagLoved.Any(c => c == b.ToLower()))); //les films c nous avons 1 tags aimés
+                byCategory.Union(byTag).ForEach(movie =>
                 {
                     // Later tiers add only movies whose Id is not already in the result.
                     if (finalResult.All(b => b.Id != movie.Id))
@@ -180,13 +179,13 @@ namespace Common.CineData
                 });
 
                 //Niveau donné par l'utilisateur est 2 ==> Il apprecie
-                catLoved = (categoriesLikededForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 2).Select(a => a.Name.ToLower());
-                v = s.Where(a => a.Categories.Any(b => catLoved.Any(c => c == b.Name.ToLower()))); //les films c nous avons 1 categories aimées
+                catLoved = (categoriesLikedForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 2).Select(a => a.Name.ToLower());
+                byCategory = candidates.Where(a => a.Categories.Any(b => catLoved.Any(c => c == b.Name.ToLower()))); //les films c nous avons 1 categories aimées
                 //Recherche films par tags
 
                 tagLoved = (tagsLikedForMovies ?? new List<ElementLiked>()).Where(a => a.Degree == 2).Select(a => a.Name.ToLower());
-                x = s.Where(a => a.Tags != null && a.Tags.Any(b => tagLoved.Any(c => c == b.ToLower()))); //les films c nous avons 1 tags aimés
-                v.Union(x).ForEach(movie =>
+                byTag = candidates.Where(a => a.Tags != null && a.Tags.Any(b => tagLoved.Any(c => c == b.ToLower()))); //les films c nous avons 1 tags aimés
+                byCategory.Union(byTag).ForEach(movie =>
                 {
                     if (finalResult.All(b => b.Id != movie.Id))
                         finalResult.Add(movie);
@@ -197,7 +196,7 @@ namespace Common.CineData
                 return finalResult.OrderByDescending(a => a.SpectatorNote).ThenByDescending(a=>a.ReleaseDate).Where(a => !a.Photo.IsNullOrEmpty()).Skip(start).Take(offset).ToList();
             }
 
-            return s.Skip(start).Take(offset).ToList();
+            return candidates.Skip(start).Take(offset).ToList();
         }
 
         public void AddMovieTag(string movieUrl, string tag)
@@ -254,8 +253,7 @@ namespace Common.CineData
         public void DeleteCinema(Cinema cinema)
         {
             var filter = Builders<Cinema>.Filter.Eq(s => s.Id, cinema.Id);
-            var aasync = Db.GetCollection<Cinema>(CollectionName).DeleteOneAsync(filter);
-            aasync.Wait();
+            Db.GetCollection<Cinema>(CollectionName).DeleteOneAsync(filter).Wait();
         }
     }
 }
