@@ -17,8 +17,7 @@ namespace Common.CineData
         public ContributionMoviesProvider GetProvider(string name)
         {
             // Name match ignores case; more than one provider with that name throws.
-            var item = GetCollectionQuery().SingleOrDefault(a=> a.Name.ToLower()==name.ToLower());
-            return item;
+            return GetCollectionQuery().SingleOrDefault(a=> a.Name.ToLower()==name.ToLower());
         }
         public void Update(ContributionMoviesProvider provider)
         {

@@ -16,16 +16,13 @@ namespace Common.CineData
 
         public Person GetPersonByUrl(string link)
         {
-            var item = GetCollectionQuery().SingleOrDefault(a => a.Link == link);
-            return item;
-
+            return GetCollectionQuery().SingleOrDefault(a => a.Link == link);
         }
 
         public Person GetPersonByName(string name)
         {
             // Trims only the argument, not stored names; case is ignored.
-            var item = GetCollectionQuery().SingleOrDefault(a => a.FullName.ToLower() == name.ToLower().Trim());
-            return item;
+            return GetCollectionQuery().SingleOrDefault(a => a.FullName.ToLower() == name.ToLower().Trim());
         }
 
         public List<Person> GetPersonsByNames(List<string> names)
@@ -35,10 +32,10 @@ namespace Common.CineData
             return GetItems().Where(a => names.Any(b => a.FullName == b)).ToList();
         }
 
-        public void Update(Person series)
+        public void Update(Person person)
         {
-            var filter = Builders<Person>.Filter.Eq(s => s.Id, series.Id);
-            Db.GetCollection<Person>(CollectionName).ReplaceOneAsync(filter, series).Wait();
+            var filter = Builders<Person>.Filter.Eq(s => s.Id, person.Id);
+            Db.GetCollection<Person>(CollectionName).ReplaceOneAsync(filter, person).Wait();
         }
     }
 }

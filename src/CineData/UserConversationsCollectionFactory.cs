@@ -52,9 +52,7 @@ namespace Common.CineData
         {
             var filter = Builders<UserConversations>.Filter.Eq(s => s.Id, conversations.Id);
 
-            var task = Db.GetCollection<UserConversations>(CollectionName).ReplaceOneAsync(filter, conversations);
-
-            task.Wait();
+            Db.GetCollection<UserConversations>(CollectionName).ReplaceOneAsync(filter, conversations).Wait();
         }
 
         #endregion

@@ -57,10 +57,7 @@ namespace Common.CineData.CollectionFactory
         {
             var filter = Builders<Series>.Filter.Eq(s => s.Id, series.Id);
 
-            var task = Db.GetCollection<Series>(CollectionName)
-                         .ReplaceOneAsync(filter, series);
-
-            task.Wait();
+            Db.GetCollection<Series>(CollectionName).ReplaceOneAsync(filter, series).Wait();
         }
 
         /// <summary>
@@ -106,9 +103,9 @@ namespace Common.CineData.CollectionFactory
             return null;
         }
 
-        public List<Writer> GetWriters(string entity)
+        public List<Writer> GetWriters(string seriesName)
         {
-            var serie = GetSeriesByName(entity);
+            var serie = GetSeriesByName(seriesName);
 
             if (serie != null)
                 return serie.Writers;
