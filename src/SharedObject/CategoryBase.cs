@@ -40,12 +40,12 @@ namespace Common.SharedObject
             if (obj == null)
                 return 1;
 
-            var otherTemperature = obj as CategoryBase;
+            var otherCategory = obj as CategoryBase;
 
-            if (otherTemperature == null)
+            if (otherCategory == null)
                 throw new Exception("Exception occur when object try cast to CategoryResum.");
 
-            return string.Compare(Name, otherTemperature.Name, StringComparison.Ordinal);
+            return string.Compare(Name, otherCategory.Name, StringComparison.Ordinal);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Common.SharedObject
     #region Properties
     public CriticsFromComments CriticsFromComments { get; private set; }
     #endregion
-    #region Medthods
+    #region Methods
     private CriticsFromCommentsFactory()
     {
       this.CriticsFromComments = new CriticsFromComments();
@@ -53,13 +53,13 @@ namespace Common.SharedObject
     /// </summary>
     private OpinionsOnMovie GetOpinions(MovieOpinionEnum movieOpinion)
     {
-      OpinionsOnMovie numberOfUserOpinion = null;
+      OpinionsOnMovie opinions = null;
       var currentCommentators =
           _commentators.Where(a => a.Critics.Any(b => b.MovieLink == this._movieLink && b.Opinion == movieOpinion))
               .ToList();
       if (currentCommentators.Any())
       {
-        numberOfUserOpinion = new OpinionsOnMovie { Type = movieOpinion };
+        opinions = new OpinionsOnMovie { Type = movieOpinion };
         currentCommentators.ForEach(commentator =>
         {
           // Expects at most one critic per commentator for the same link and opinion;
@@ -72,19 +72,19 @@ namespace Common.SharedObject
               // Sentences are merged case-insensitively through ToLower, keeping the first
               // spelling seen. A repeated sentence adds one to its count, even when the same
               // commentator repeats it.
-              if (!numberOfUserOpinion.Items.Any() ||
-                  !numberOfUserOpinion.Items.Any(
+              if (!opinions.Items.Any() ||
+                  !opinions.Items.Any(
                       b => b.Sentence.ToLower() == sentence.ToLower()))
-                numberOfUserOpinion.Items.Add(new OpinionsOnMovieItem
+                opinions.Items.Add(new OpinionsOnMovieItem
                 {
                   Sentence = sentence,
                   NumberOfPerson = 1
                 });
               else
               {
-                var numberOfPerson = numberOfUserOpinion.Items.SingleOrDefault(a => a.Sentence.ToLower() == sentence.ToLower());
-                if (numberOfPerson != null)
-                  numberOfPerson.NumberOfPerson++;
+                var item = opinions.Items.SingleOrDefault(a => a.Sentence.ToLower() == sentence.ToLower());
+                if (item != null)
+                  item.NumberOfPerson++;
               }
             });
           }
@@ -92,9 +92,9 @@ namespace Common.SharedObject
         // Counts sentence mentions against all commentators, not only the matching ones. With 10
         // commentators and 3 mentions this gives 30. Several sentences per commentator can push it
         // past 100. The divisor is non-zero here because at least one commentator matched.
-        numberOfUserOpinion.Poucentage = ((double)numberOfUserOpinion.Items.Sum(a => a.NumberOfPerson)) / _commentators.Count() * 100d;
+        opinions.Poucentage = ((double)opinions.Items.Sum(a => a.NumberOfPerson)) / _commentators.Count() * 100d;
       }
-      return numberOfUserOpinion;
+      return opinions;
     }
     #endregion
   }

@@ -150,10 +150,9 @@ namespace Common.SharedObject
         /// </summary>
         public string GetTagChainNames()
         {
-            var chaineActions = Tags.Count > 1 ?
+            return Tags.Count > 1 ?
                 Tags.Take(Tags.Count - 1).Select(a => Tags.Count > 2 ? "'" + a + "'" : a).Aggregate((a, b) => a + ", " + b) + " et " + Tags.Last()
                 : Tags.FirstOrDefault();
-            return chaineActions;
         }
     }
 }

@@ -203,9 +203,9 @@ namespace Common.SharedObject
         /// </summary>
         public IEnumerable<string> GetTagsNames(int degree = -1)
         {
-            var tags = this.CategoriesLikedForMovies == null || !this.CategoriesLikedForMovies.Elements.Any() ? new List<string>() : from a in this.CategoriesLikedForMovies.Elements.Where(a => a.Degree >= degree) select a.Name;
-            var names = this.TagsLikedForMovies == null || !this.TagsLikedForMovies.Elements.Any() ? new List<string>() : from a in this.TagsLikedForMovies.Elements.Where(a => a.Degree >= degree) select a.Name;
-            return tags.Union(names);
+            var categories = this.CategoriesLikedForMovies == null || !this.CategoriesLikedForMovies.Elements.Any() ? new List<string>() : from a in this.CategoriesLikedForMovies.Elements.Where(a => a.Degree >= degree) select a.Name;
+            var tags = this.TagsLikedForMovies == null || !this.TagsLikedForMovies.Elements.Any() ? new List<string>() : from a in this.TagsLikedForMovies.Elements.Where(a => a.Degree >= degree) select a.Name;
+            return categories.Union(tags);
         }
 
         /// <summary>
